@@ -1,0 +1,101 @@
+using SFML.Graphics;
+using SFML.System;
+using SFML.Window;
+using System.Collections.Generic;
+using System.Linq;
+
+/// <summary>
+/// Keyboard state for a fixed set of keys. "Down" and "pressed" are swapped in the getter names:
+/// GetKeyPressed reports a held key, GetKeyDown reports a key newly pressed this frame.
+/// </summary>
+public class InputManager
+{
+    private Dictionary<Keyboard.Key, bool> isKeyDown = new Dictionary<Keyboard.Key, bool>();
+    private Dictionary<Keyboard.Key, bool> isKeyPressed = new Dictionary<Keyboard.Key, bool>();
+    private Dictionary<Keyboard.Key, bool> isKeyUp = new Dictionary<Keyboard.Key, bool>();
+
+    public InputManager()
+    {
+    }
+    private static readonly InputManager instance = new InputManager();
+
+    public static InputManager Instance
+    {
+        get
+        {
+            return instance;
+        }
+    }
+
+    public void Initialize(Window window)
+    {
+       
+        window.KeyPressed += OnKeyPressed;
+        window.KeyReleased += OnKeyReleased;
+        // Only keys registered here are tracked; events for any other key are ignored and the
+        // getters return false for it.
+        isKeyDown.Add(Keyboard.Key.W, false);
+        isKeyDown.Add(Keyboard.Key.A, false);
+        isKeyDown.Add(Keyboard.Key.S, false);
+        isKeyDown.Add(Keyboard.Key.D, false);
+        isKeyDown.Add(Keyboard.Key.F, false);
+        isKeyDown.Add(Keyboard.Key.F1, false);
+        isKeyDown.Add(Keyboard.Key.Space, false);
+        isKeyDown.Add(Keyboard.Key.Num1, false);
+        isKeyDown.Add(Keyboard.Key.Num2, false);
+        isKeyDown.Add(Keyboard.Key.Num3, false);
+        isKeyDown.Add(Keyboard.Key.Num4, false);
+    }
+
+    /// <summary>
+    /// Resets the one-frame flags. It must run after game logic has read them each frame, or
+    /// presses and releases would be cleared before anyone sees them.
+    /// </summary>
+    public void Update(float deltaTime)
+    {
+        Joystick.Update();
+        // Actualizar todos booleanos en false
+
+        foreach (var key in isKeyPressed.Keys.ToList())
+        {
+            isKeyPressed[key] = false;
+        }
+
+        foreach (var key in isKeyUp.Keys.ToList())
+        {
+            isKeyUp[key] = false;
+        }
+    }
+    //Getters al input si esta en true o false, dependiendo si el usuario esta presionando. 
+    public bool GetKeyPressed(Keyboard.Key key)
+    {
+        return isKeyDown.ContainsKey(key) && isKeyDown[key];
+    }
+    public bool GetKeyDown(Keyboard.Key key)
+    {
+        return isKeyPressed.ContainsKey(key) && isKeyPressed[key];
+    }
+    public bool GetKeyUp(Keyboard.Key key)
+    {
+        return isKeyUp.ContainsKey(key) && isKeyUp[key];
+    }
+
+    private void OnKeyPressed(object sender, KeyEventArgs e)
+    {
+        if (isKeyDown.ContainsKey(e.Code))
+        {
+            // Set only by the event; Update clears it again, so it stays true for a single frame.
+            isKeyPressed[e.Code] = true;
+            isKeyDown[e.Code] = true;
+        }
+    }
+
+    private void OnKeyReleased(object sender, KeyEventArgs e)
+    {
+        if (isKeyDown.ContainsKey(e.Code))
+        {
+            isKeyUp[e.Code] = true;
+            isKeyDown[e.Code] = false;
+        }
+    }
+}

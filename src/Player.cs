@@ -816,7 +816,7 @@ public class Player : GameObject
                 {
                     if (CollisionManager.AABBvsAABB(aabb, waterArea.aabb))
                     {
-                        currentAnimation = ShapeShift.Instance.CheckForm(Keyboard.Key.J, isMoving);
+                        currentAnimation = ShapeShift.Instance.CheckForm(Keyboard.Key.Numpad0, isMoving);
                         moveSpeed = 250f;
                     }
                 }
@@ -832,7 +832,7 @@ public class Player : GameObject
                     // cooldown allows, whatever usingAbility holds.
                     if (!usingAbility && InputManager.Instance.GetKeyUp(Keyboard.Key.Space) || Joystick.IsButtonPressed(0, 2))
                     {
-                        currentAnimation = ShapeShift.Instance.CheckForm(Keyboard.Key.K, isMoving);
+                        currentAnimation = ShapeShift.Instance.CheckForm(Keyboard.Key.Numpad1, isMoving);
                         // The timer limits the attack animation to bearTimer, and the cooldown
                         // blocks the next attack for cooldownWait.
                         timer.Restart();

@@ -127,8 +127,8 @@ public class Crow : GameObject
     private void ChangePosition(float deltaTime)
     {
 
-        // Each case follows the same timeline: caw animation, sound at exactly 1 ms, flight after
-        // 1800 ms, stop at the case's flight time.
+        // Each case follows the same timeline: caw sound on the first update, caw animation,
+        // flight after 1800 ms, stop at the case's flight time.
         if (isMoving == true)
         {
             switch (posIndex)
@@ -136,17 +136,13 @@ public class Crow : GameObject
 
 
                 case 1:
-                    currentAnimation = Caw;
-                    // Play Caw sound
-                    if (timer.ElapsedTime.AsMilliseconds() > (0))
+                    // Play Caw sound once, on the first update of the flight, before the Caw
+                    // animation is set
+                    if (currentAnimation != Caw && timer.ElapsedTime.AsMilliseconds() < (timerWait))
                     {
-                        // Sound plays only if a frame lands when the elapsed time reads exactly 1
-                        // ms, so it can be skipped on slow frames.
-                        if (timer.ElapsedTime.AsMilliseconds() == (1))
-                        {
-                            PlaySoundAtPosition(sprite.Position);
-                        }
+                        PlaySoundAtPosition(sprite.Position);
                     }
+                    currentAnimation = Caw;
 
                     // Make the Crow fly
                     if (timer.ElapsedTime.AsMilliseconds() > (timerWait))
@@ -166,15 +162,12 @@ public class Crow : GameObject
                     break;
 
                 case 2:
-                    currentAnimation = Caw;
                     // Play Caw sound
-                    if (timer.ElapsedTime.AsMilliseconds() > (0))
+                    if (currentAnimation != Caw && timer.ElapsedTime.AsMilliseconds() < (timerWait))
                     {
-                        if (timer.ElapsedTime.AsMilliseconds() == (1))
-                        {
-                            PlaySoundAtPosition(sprite.Position);
-                        }
+                        PlaySoundAtPosition(sprite.Position);
                     }
+                    currentAnimation = Caw;
 
                     // Make the Crow fly
                     if (timer.ElapsedTime.AsMilliseconds() > (timerWait))
@@ -194,15 +187,12 @@ public class Crow : GameObject
                     break;
 
                 case 3:
-                    currentAnimation = Caw;
                     // Play Caw sound
-                    if (timer.ElapsedTime.AsMilliseconds() > (0))
+                    if (currentAnimation != Caw && timer.ElapsedTime.AsMilliseconds() < (timerWait))
                     {
-                        if (timer.ElapsedTime.AsMilliseconds() == (1))
-                        {
-                            PlaySoundAtPosition(sprite.Position);
-                        }
+                        PlaySoundAtPosition(sprite.Position);
                     }
+                    currentAnimation = Caw;
 
                     // Make the Crow fly
                     if (timer.ElapsedTime.AsMilliseconds() > (timerWait))

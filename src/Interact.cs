@@ -203,7 +203,7 @@ public class Interact : GameObject
 
             // SFML joystick axes run from -100 to 100, so -50 means the stick is pushed more than
             // halfway left. Each hit flips the side the item is held on.
-            if (InputManager.Instance.GetKeyPressed(Keyboard.Key.A) || Joystick.GetAxisPosition(0, Joystick.Axis.X) < -50)
+            if (InputManager.Instance.GetKeyDown(Keyboard.Key.A) || Joystick.GetAxisPosition(0, Joystick.Axis.X) < -50)
             {
                 Game.direction *= -1;
 
@@ -293,7 +293,7 @@ public class Interact : GameObject
             }
 
 
-            if (InputManager.Instance.GetKeyPressed(Keyboard.Key.A) || Joystick.GetAxisPosition(0, Joystick.Axis.X) < -50)
+            if (InputManager.Instance.GetKeyDown(Keyboard.Key.A) || Joystick.GetAxisPosition(0, Joystick.Axis.X) < -50)
             {
                 Game.direction *= -1;
 
@@ -375,7 +375,7 @@ public class Interact : GameObject
 
 
 
-            if (InputManager.Instance.GetKeyPressed(Keyboard.Key.A) || Joystick.GetAxisPosition(0, Joystick.Axis.X) < -50)
+            if (InputManager.Instance.GetKeyDown(Keyboard.Key.A) || Joystick.GetAxisPosition(0, Joystick.Axis.X) < -50)
             {
                 Game.direction *= -1;
 

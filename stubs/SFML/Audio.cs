@@ -21,6 +21,9 @@ namespace SFML.Audio
         public Music(string filename)
         {
             handle = Native.Loaded(sfMusic_createFromFile(filename), filename);
+            // CSFML streams the music on a thread of its own, which must end before the audio
+            // device closes when the program ends.
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => sfMusic_destroy(handle);
         }
 
         public bool Loop
@@ -36,6 +39,7 @@ namespace SFML.Audio
         public void Play() => sfMusic_play(handle);
 
         [DllImport(Native.Library)] private static extern IntPtr sfMusic_createFromFile([MarshalAs(UnmanagedType.LPUTF8Str)] string filename);
+        [DllImport(Native.Library)] private static extern void sfMusic_destroy(IntPtr music);
         [DllImport(Native.Library)] private static extern void sfMusic_setLoop(IntPtr music, bool loop);
         [DllImport(Native.Library)] private static extern void sfMusic_setVolume(IntPtr music, float volume);
         [DllImport(Native.Library)] private static extern void sfMusic_play(IntPtr music);

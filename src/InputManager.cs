@@ -84,8 +84,9 @@ public class InputManager
     {
         if (isKeyDown.ContainsKey(e.Code))
         {
-            // Set only by the event; Update clears it again, so it stays true for a single frame.
-            isKeyPressed[e.Code] = true;
+            // Set only by the event of a new press, not by the events the system repeats while the
+            // key is held; Update clears it again, so it stays true for a single frame.
+            isKeyPressed[e.Code] = !isKeyDown[e.Code];
             isKeyDown[e.Code] = true;
         }
     }

@@ -242,31 +242,34 @@ public class JobTests
     public void ShapeShift_TurnsIntoAnUnlockedShapeAndBackAfterTheCooldown()
     {
         var fox = Play.Fox(-800, 600);
-        for (int i = 0; i < 4; i++) fox.unlockedShapes[i] = i == (int)Player.Shapes.duck;
-        Play.RunFor(5.1);
+        Play.WithoutQuests(() =>
+        {
+            for (int i = 0; i < 4; i++) fox.unlockedShapes[i] = i == (int)Player.Shapes.duck;
+            Play.RunFor(5.1);
 
-        Play.Press(Keyboard.Key.Num1);
-        Assert.Equal("Duck", fox.currentShape);
-        Assert.Same(ShapeShift.Instance.CheckForm(Keyboard.Key.Num1, false), Play.Animation(fox));
-        Play.Release(Keyboard.Key.Num1);
+            Play.Press(Keyboard.Key.Num1);
+            Assert.Equal("Duck", fox.currentShape);
+            Assert.Same(ShapeShift.Instance.CheckForm(Keyboard.Key.Num1, false), Play.Animation(fox));
+            Play.Release(Keyboard.Key.Num1);
 
-        // A locked shape
-        Play.RunFor(0.5);
-        Play.Tap(Keyboard.Key.Num2);
-        Assert.Equal("Duck", fox.currentShape);
-        Assert.Equal(XRow, Play.EmoteRow(fox));
+            // A locked shape
+            Play.RunFor(0.5);
+            Play.Tap(Keyboard.Key.Num2);
+            Assert.Equal("Duck", fox.currentShape);
+            Assert.Equal(XRow, Play.EmoteRow(fox));
 
-        // During the cooldown
-        Play.RunFor(0.6);
-        Play.Tap(Keyboard.Key.Num1);
-        Assert.Equal("Duck", fox.currentShape);
-        Play.Frames(3);
-        Assert.Equal(XRow, Play.EmoteRow(fox));
+            // During the cooldown
+            Play.RunFor(0.6);
+            Play.Tap(Keyboard.Key.Num1);
+            Assert.Equal("Duck", fox.currentShape);
+            Play.Frames(3);
+            Assert.Equal(XRow, Play.EmoteRow(fox));
 
-        Play.RunFor(4);
-        Play.Tap(Keyboard.Key.Num1);
-        Assert.Equal("Fox", fox.currentShape);
-        Assert.Same(fox.Idle, Play.Animation(fox));
+            Play.RunFor(4);
+            Play.Tap(Keyboard.Key.Num1);
+            Assert.Equal("Fox", fox.currentShape);
+            Assert.Same(fox.Idle, Play.Animation(fox));
+        });
     }
 
     [Fact]
@@ -351,11 +354,7 @@ public class JobTests
         var game = Play.Game;
         var fox = Play.Fox(-800, 600);
         // With no quest done, leaving debug mode locks every shape again.
-        var quests = new[] { "Ducklings", "Bear", "Beaver", "Crow" };
-        var done = Array.ConvertAll(quests, QuestManager.Instance.CheckQuestStatus);
-        foreach (var quest in quests) QuestManager.Instance.SetQuestStatus(quest, false);
-        game.necklace.sprite.Position = new Vector2f(1300, 850);
-        try
+        Play.WithoutQuests(() =>
         {
             Play.Set(game, "debugMode", false);
             Play.Frame();
@@ -370,30 +369,28 @@ public class JobTests
             Assert.Equal(160f, fox.moveSpeed);
             Assert.All(fox.unlockedShapes, Assert.False);
             Assert.Equal(0, Play.Screen().GetValueOrDefault(Outline));
-        }
-        finally
-        {
-            for (int i = 0; i < quests.Length; i++) QuestManager.Instance.SetQuestStatus(quests[i], done[i]);
-        }
+        });
     }
 
     [Fact]
     public void Animals_CycleTheirEmotesAndIdle()
     {
         var game = Play.Game;
-        game.bear.isDone = false;
-        game.duck.questDone = false;
-        Play.Set(game.duckling2, "isBackToDuck", false);
         Play.Fox(-800, 600);
         var bear = new HashSet<int>();
         var duck = new HashSet<int>();
-        var watch = Stopwatch.StartNew();
-        while (watch.Elapsed.TotalSeconds < 4.2)
+        Play.WithoutQuests(() =>
         {
-            Play.Frame();
-            bear.Add(Play.EmoteRow(game.bear));
-            duck.Add(Play.EmoteRow(game.duck));
-        }
+            game.bear.isDone = false;
+            Play.Set(game.duckling2, "isBackToDuck", false);
+            var watch = Stopwatch.StartNew();
+            while (watch.Elapsed.TotalSeconds < 4.2)
+            {
+                Play.Frame();
+                bear.Add(Play.EmoteRow(game.bear));
+                duck.Add(Play.EmoteRow(game.duck));
+            }
+        });
         Assert.Equal(new HashSet<int> { QuestionRow, AppleRow }, bear);
         Assert.Equal(new HashSet<int> { QuestionRow, ChickRow }, duck);
         Assert.Equal(SparklesRow, Play.EmoteRow(game.duckling2));

@@ -69,6 +69,9 @@ static class Play
         InputManager.Instance.Update(0);
         Game.ongoingInteract = Game.appleInteract = Game.apple2Interact = Game.necklaceInteract = Game.abilityUsage = false;
         Player.currentShape = "Fox";
+        Set(Player, "currentAnimation", Player.Idle);
+        // The fox's bounds this frame come from its sprite, which a former shape may have left.
+        Player.sprite = Player.Idle.GetSprite(Player.keyNumber);
         Player.moveSpeed = 160f;
         Set(Player, "usingAbility", false);
         Set(Player, "isJumping", false);
@@ -83,6 +86,30 @@ static class Play
     {
         Player.position = new Vector2f(x, y);
         Frame();
+    }
+
+    /// <summary>
+    /// Runs the test as if no quest were done yet (a done quest unlocks its shape and places its
+    /// animals again on every frame), then gives the quests back their state.
+    /// </summary>
+    public static void WithoutQuests(Action test)
+    {
+        var quests = new[] { "Ducklings", "Bear", "Beaver", "Crow" };
+        var done = Array.ConvertAll(quests, QuestManager.Instance.CheckQuestStatus);
+        foreach (var quest in quests) QuestManager.Instance.SetQuestStatus(quest, false);
+        // Beside the beaver the necklace, and beside the ducklings the duck, would end their quests
+        // again.
+        Game.necklace.sprite.Position = new Vector2f(1300, 850);
+        Game.duck.questDone = false;
+        Set(Game.duck, "position", new Vector2f(90, -100));
+        try
+        {
+            test();
+        }
+        finally
+        {
+            for (int i = 0; i < quests.Length; i++) QuestManager.Instance.SetQuestStatus(quests[i], done[i]);
+        }
     }
 
     public static void Frame(float deltaTime = 1 / 60f)
@@ -128,11 +155,13 @@ static class Play
         Release(key);
     }
 
-    /// <summary>Holds the key down for this many frames, then lets it go.</summary>
+    /// <summary>
+    /// Holds the key down for this many frames, the system repeating its press on each, then lets
+    /// it go.
+    /// </summary>
     public static void Hold(Keyboard.Key key, int frames)
     {
-        Press(key);
-        Frames(frames - 1);
+        for (int i = 0; i < frames; i++) Press(key);
         Release(key);
     }
 

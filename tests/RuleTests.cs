@@ -55,6 +55,26 @@ public class CollisionRules
         Assert.Equal(new Vector2f(-800 + movedX, 600 + movedY), fox.position);
     }
 
+    /// <summary>
+    /// Walking right from (x, y), the fox stops where a bear, the stone, an apple, the pond and the
+    /// bridge begin.
+    /// </summary>
+    [Theory]
+    [InlineData(40, -910, 89)]
+    [InlineData(1250, -320, 1306)]
+    [InlineData(330, 390, 396)]
+    [InlineData(440, -100, 494.32f)]
+    [InlineData(-520, -500, -465)]
+    public void Fox_IsHeldAtTheEdgeOfWhatBlocksIt(float x, float y, float edge)
+    {
+        var game = Play.Game;
+        game.apple.sprite.Position = new Vector2f(420, 400);
+        Play.Set(game.stone, "position", new Vector2f(1370, -290));
+        var fox = Play.Fox(x, y);
+        Play.Hold(Keyboard.Key.D, 40);
+        Assert.InRange(fox.aabb.max.X, edge - 1, edge + 6);
+    }
+
     [Fact]
     public void BoundsGrids_PlaceOneTileForEachMarkedCell()
     {
@@ -105,7 +125,7 @@ public class GameRules
     }
 
     [Fact]
-    public void Keys_AreHeldUntilReleasedAndNewForOneFrame()
+    public void Keys_AreHeldUntilReleasedAndNewForOneFrameThoughRepeated()
     {
         var input = new InputManager();
         input.Initialize(Play.Game.window);
@@ -115,6 +135,7 @@ public class GameRules
         Assert.True(input.GetKeyPressed(Keyboard.Key.W));
         Assert.True(input.GetKeyDown(Keyboard.Key.W));
         input.Update(0);
+        Send("OnKeyPressed", Keyboard.Key.W);
         Assert.True(input.GetKeyPressed(Keyboard.Key.W));
         Assert.False(input.GetKeyDown(Keyboard.Key.W));
 
@@ -191,12 +212,9 @@ public class GameRules
     public void Duckling_ThatReachesTheFoxStaysBesideIt()
     {
         var fox = Play.Fox(-800, 600);
-        bool done = QuestManager.Instance.CheckQuestStatus("Ducklings");
-        QuestManager.Instance.SetQuestStatus("Ducklings", false);
         var duckling = new Duckling { position = fox.sprite.Position };
         duckling.Initialize();
-        duckling.Update(1 / 60f);
-        QuestManager.Instance.SetQuestStatus("Ducklings", done);
+        Play.WithoutQuests(() => duckling.Update(1 / 60f));
         Assert.True(duckling.follows);
         Assert.Equal(fox.sprite.Position, duckling.position);
     }
@@ -206,15 +224,15 @@ public class GameRules
     {
         var game = Play.Game;
         var fox = new Player();
-        bool done = QuestManager.Instance.CheckQuestStatus("Bear");
-        QuestManager.Instance.SetQuestStatus("Bear", false);
-        fox.UnlockShape(true, "Bear");
-        Assert.All(fox.unlockedShapes, Assert.False);
+        Play.WithoutQuests(() =>
+        {
+            fox.UnlockShape(true, "Bear");
+            Assert.All(fox.unlockedShapes, Assert.False);
 
-        QuestManager.Instance.SetQuestStatus("Bear", true);
-        fox.UnlockShape(true, "Bear");
-        QuestManager.Instance.SetQuestStatus("Bear", done);
-        Assert.Equal(new[] { false, true, false, false }, fox.unlockedShapes);
+            QuestManager.Instance.SetQuestStatus("Bear", true);
+            fox.UnlockShape(true, "Bear");
+            Assert.Equal(new[] { false, true, false, false }, fox.unlockedShapes);
+        });
     }
 
     [Fact]

@@ -692,8 +692,8 @@ public class Player : GameObject
     /// <param name="shape">The current active shape</param>
     private void CheckShape(float deltaTime, string shape)
     {
-        // The fox and any unknown shape name both fall through to normal movement again, so input
-        // in those cases is handled twice per frame.
+        // The fox moves in Update's own call to Movement alone; an unknown shape name falls
+        // through to normal movement again, so its input is handled twice per frame.
         if (currentShape != "Fox")
         {
             switch (shape)
@@ -728,10 +728,6 @@ public class Player : GameObject
                     Movement(deltaTime);
                     break;
             }
-        }
-        else
-        {
-            Movement(deltaTime);
         }
     }
 

@@ -78,7 +78,7 @@ public class JobTests
         var fox = Play.Fox(-1000, 890);
         Play.Press(Keyboard.Key.D);
         Play.Frames(29);
-        Assert.Equal(-1000 + 30 * 2 * 160 / 60f, fox.position.X, 1);
+        Assert.Equal(-1000 + 30 * 160 / 60f, fox.position.X, 1);
         Assert.Equal(890, fox.position.Y);
         Assert.Same(fox.Walk, Play.Animation(fox));
         Play.Release(Keyboard.Key.D);

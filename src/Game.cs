@@ -228,11 +228,11 @@ public class Game
         float scaleFactor = 1;
         if (windowRatio > newWindowRatio)
         {
-            scaleFactor = e.Width / mode.Width;
+            scaleFactor = (float)e.Width / mode.Width;
         }
         else
         {
-            scaleFactor = e.Height / mode.Height;
+            scaleFactor = (float)e.Height / mode.Height;
         }
 
         // Calculate new scaled width and height

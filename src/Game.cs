@@ -239,12 +239,13 @@ public class Game
         float newScaledWidth = (float)e.Width / scaleFactor;
         float newScaledHeight = (float)e.Height / scaleFactor;
 
-        // Calculate new offset
-        float offsetX = player.Position.X - newScaledWidth / 2;
-        float offsetY = player.Position.Y - newScaledHeight / 2;
+        // Calculate new offset: the bars left over on each side, in the same scaled pixels
+        float offsetX = (newScaledWidth - mode.Width) / 2;
+        float offsetY = (newScaledHeight - mode.Height) / 2;
 
-        // Update viewport
-        view.Viewport = new FloatRect(offsetX / mode.Width, offsetY / mode.Height, newScaledWidth / mode.Width, newScaledHeight / mode.Height);
+        // Update the window's own viewport, in fractions of the window
+        window.GetView().Viewport = new FloatRect(offsetX / newScaledWidth, offsetY / newScaledHeight, mode.Width / newScaledWidth, mode.Height / newScaledHeight);
+        window.SetView(window.GetView());
     }
 
     // Start the game

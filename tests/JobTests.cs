@@ -25,6 +25,18 @@ public class JobTests
             Assert.True(loop);
         }
 
+        // A wider window keeps the picture's shape, with a bar on each side.
+        try
+        {
+            Play.Call(game, "OnResized", null, new SizeEventArgs(1280, 720));
+            Play.Frame();
+            Assert.Equal(new SFML.Graphics.FloatRect(100 / 1280f, 0, 1080 / 1280f, 1), Play.Native.Viewport(game.window.GetView()));
+        }
+        finally
+        {
+            Play.Call(game, "OnResized", null, new SizeEventArgs(1080, 720));
+        }
+
         Play.Set(game, "anyKeyPressed", false);
         Play.Frames(2);
         Assert.True(game.startScreen);

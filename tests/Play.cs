@@ -209,6 +209,7 @@ static class Play
         [DllImport("libcsfml-audio.so.2.5")] static extern float sfMusic_getVolume(IntPtr music);
         [DllImport("libcsfml-audio.so.2.5")] static extern bool sfMusic_getLoop(IntPtr music);
         [DllImport("libcsfml-audio.so.2.5")] static extern int sfSound_getStatus(IntPtr sound);
+        [DllImport("libcsfml-graphics.so.2.5")] static extern SFML.Graphics.FloatRect sfView_getViewport(IntPtr view);
 
         public static (int status, float volume, bool loop) Music(object music)
         {
@@ -217,5 +218,7 @@ static class Play
         }
 
         public static int Sound(object sound) => sfSound_getStatus(Get<IntPtr>(sound, "handle"));
+
+        public static SFML.Graphics.FloatRect Viewport(object view) => sfView_getViewport(Get<IntPtr>(view, "Handle"));
     }
 }

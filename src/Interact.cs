@@ -1,6 +1,7 @@
 using SFML.Graphics;
 using SFML.System;
 using SFML.Window;
+using System;
 using System.Collections.Generic;
 
 /// <summary>
@@ -210,7 +211,7 @@ public class Interact : GameObject
             }
             if (InputManager.Instance.GetKeyPressed(Keyboard.Key.D) || Game.player.keyNumber == 1 || Game.player.keyNumber == 2)
             {
-                Game.direction *= 1;
+                Game.direction = Math.Abs(Game.direction);
 
             }
 
@@ -300,7 +301,7 @@ public class Interact : GameObject
             }
             if (InputManager.Instance.GetKeyPressed(Keyboard.Key.D) || Game.player.keyNumber == 1 || Game.player.keyNumber == 2)
             {
-                Game.direction *= 1;
+                Game.direction = Math.Abs(Game.direction);
 
             }
 
@@ -382,7 +383,7 @@ public class Interact : GameObject
             }
             if (InputManager.Instance.GetKeyPressed(Keyboard.Key.D) || Game.player.keyNumber == 1 || Game.player.keyNumber == 2)
             {
-                Game.direction *= 1;
+                Game.direction = Math.Abs(Game.direction);
 
             }
 

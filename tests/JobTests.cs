@@ -113,6 +113,7 @@ public class JobTests
         var game = Play.Game;
         game.apple.sprite.Position = new Vector2f(420, 400);
         var fox = Play.Fox(370, 360);
+        game.direction = 1.7f;
         Assert.Same(Play.Get<Dictionary<Interact.Keys, SFML.Graphics.Sprite>>(game.pickUp, "keys")[Interact.Keys.F], game.pickUp.sprite);
 
         Play.Tap(Keyboard.Key.F);
@@ -126,7 +127,7 @@ public class JobTests
         Play.Hold(Keyboard.Key.A, 10);
         Assert.Equal(-side, Math.Sign(Side().X));
         Play.Tap(Keyboard.Key.D);
-        Assert.Equal(-side, Math.Sign(Side().X));
+        Assert.Equal(side, Math.Sign(Side().X));
 
         Play.Tap(Keyboard.Key.F);
         Assert.True(game.appleInteract);

@@ -72,6 +72,11 @@ public class Interact : GameObject
 
     private Game Game = Game.Instance;
 
+    /// <summary>
+    /// Whether the stick was already pushed past halfway left on the last frame.
+    /// </summary>
+    private bool stickHeldLeft;
+
     #endregion
     public Interact() : base()
     {
@@ -203,8 +208,8 @@ public class Interact : GameObject
 
 
             // SFML joystick axes run from -100 to 100, so -50 means the stick is pushed more than
-            // halfway left. Each hit flips the side the item is held on.
-            if (InputManager.Instance.GetKeyDown(Keyboard.Key.A) || Joystick.GetAxisPosition(0, Joystick.Axis.X) < -50)
+            // halfway left. Each hit flips the side the item is held on, once while it is held.
+            if (InputManager.Instance.GetKeyDown(Keyboard.Key.A) || Joystick.GetAxisPosition(0, Joystick.Axis.X) < -50 && !stickHeldLeft)
             {
                 Game.direction *= -1;
 
@@ -294,7 +299,7 @@ public class Interact : GameObject
             }
 
 
-            if (InputManager.Instance.GetKeyDown(Keyboard.Key.A) || Joystick.GetAxisPosition(0, Joystick.Axis.X) < -50)
+            if (InputManager.Instance.GetKeyDown(Keyboard.Key.A) || Joystick.GetAxisPosition(0, Joystick.Axis.X) < -50 && !stickHeldLeft)
             {
                 Game.direction *= -1;
 
@@ -376,7 +381,7 @@ public class Interact : GameObject
 
 
 
-            if (InputManager.Instance.GetKeyDown(Keyboard.Key.A) || Joystick.GetAxisPosition(0, Joystick.Axis.X) < -50)
+            if (InputManager.Instance.GetKeyDown(Keyboard.Key.A) || Joystick.GetAxisPosition(0, Joystick.Axis.X) < -50 && !stickHeldLeft)
             {
                 Game.direction *= -1;
 
@@ -581,6 +586,8 @@ public class Interact : GameObject
                 Game.abilityUsage = false;
             }
         }
+
+        stickHeldLeft = Joystick.GetAxisPosition(0, Joystick.Axis.X) < -50;
     }
 
 

@@ -41,6 +41,17 @@ public class ControllerTests
         Assert.True(game.appleInteract);
         Assert.Same(keys[Interact.Keys.Controller_B], game.pickUp2.sprite);
 
+        // The stick held left flips the apple's side once.
+        int Side() => System.Math.Sign(game.apple.sprite.Position.X - Play.Player.sprite.Position.X);
+        int side = Side();
+        Joystick.SetAxis(Joystick.Axis.X, -100);
+        for (int i = 0; i < 3; i++)
+        {
+            Play.Frame();
+            Assert.Equal(-side, Side());
+        }
+        Joystick.SetAxis(Joystick.Axis.X, 0);
+
         Joystick.SetButton(1, true);
         Play.Frame();
         Assert.True(game.appleInteract);

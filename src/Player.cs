@@ -409,15 +409,15 @@ public class Player : GameObject
     /// <param name="deltaTime">Time between each frame</param>
     private void CheckShapeCooldown(Single deltaTime)
     {
-        //If a shape is locked and the player attempts to shapeshift, show the emote for X
+        //If a shape is locked and the player attempts to shapeshift into it, show the emote for X
         if (!unlockedShapes[0] || !unlockedShapes[1] || !unlockedShapes[2] || !unlockedShapes[3])
         {
             //Checks the dpad if controller is connected
             if (Joystick.IsConnected(0))
             {
-                // The D-pad POV axes read exactly -100 or 100 when pressed, so any pressed
-                // direction counts as a shape attempt.
-                if (dPadX == -100 || dPadY == -100 || dPadX == 100 || dPadY == 100)
+                // The D-pad POV axes read exactly -100 or 100 when pressed, so a pressed direction
+                // counts as an attempt at the shape it selects in ChangeShape.
+                if (dPadX == -100 && !unlockedShapes[0] || dPadY == -100 && !unlockedShapes[1] || dPadX == 100 && !unlockedShapes[2] || dPadY == 100 && !unlockedShapes[3])
                 {
                     Emote.Update("X", deltaTime);
 
@@ -429,7 +429,7 @@ public class Player : GameObject
             {
                 // GetKeyUp means the X emote shows on key release, while ChangeShape acts on key
                 // press.
-                if (InputManager.Instance.GetKeyUp(Keyboard.Key.Num1) || InputManager.Instance.GetKeyUp(Keyboard.Key.Num2) || InputManager.Instance.GetKeyUp(Keyboard.Key.Num3) || InputManager.Instance.GetKeyUp(Keyboard.Key.Num4))
+                if (InputManager.Instance.GetKeyUp(Keyboard.Key.Num1) && !unlockedShapes[0] || InputManager.Instance.GetKeyUp(Keyboard.Key.Num2) && !unlockedShapes[1] || InputManager.Instance.GetKeyUp(Keyboard.Key.Num3) && !unlockedShapes[2] || InputManager.Instance.GetKeyUp(Keyboard.Key.Num4) && !unlockedShapes[3])
                 {
                     Emote.Update("X", deltaTime);
                     

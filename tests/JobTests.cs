@@ -263,7 +263,10 @@ public class JobTests
             Play.Press(Keyboard.Key.Num1);
             Assert.Equal("Duck", fox.currentShape);
             Assert.Same(ShapeShift.Instance.CheckForm(Keyboard.Key.Num1, false), Play.Animation(fox));
+            // An unlocked shape's key shows no emote, though other shapes are locked.
+            var emote = Play.Get<Emote>(fox, "Emote").sprite;
             Play.Release(Keyboard.Key.Num1);
+            Assert.Same(emote, Play.Get<Emote>(fox, "Emote").sprite);
 
             // A locked shape
             Play.RunFor(0.5);

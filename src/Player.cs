@@ -875,7 +875,7 @@ public class Player : GameObject
                 }
                 if (InputManager.Instance.GetKeyUp(Keyboard.Key.Space) || Joystick.IsButtonPressed(0, 2))
                 {
-                    if (isJumping)
+                    if (!isJumping)
                     {
                         usingAbility = false;
                     }
@@ -908,7 +908,9 @@ public class Player : GameObject
             }
             else
             {
+                // Walking, blocked while the jump lasts, is free again once it ends.
                 isJumping = false;
+                usingAbility = false;
                 // When the jump ends a moving non-fox shape keeps its current animation;
                 // CheckShape replaces it on the next frame.
                 if (!isMoving)

@@ -298,8 +298,14 @@ public class JobTests
 
         Play.Tap(Keyboard.Key.Space);
         Assert.Same(Play.Get<Animation>(fox, "Jump"), Play.Animation(fox));
+        // Walking down waits until the jump is over.
+        Play.Press(Keyboard.Key.S);
         Play.RunFor(0.8);
         Assert.True(fox.aabb.min.X > -200);
+        float landed = fox.position.Y;
+        Assert.True(landed < -580);
+        Play.Hold(Keyboard.Key.S, 10);
+        Assert.True(fox.position.Y > landed);
     }
 
     [Fact]

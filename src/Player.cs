@@ -838,9 +838,9 @@ public class Player : GameObject
                         usingAbility = true;
                     }
 
-                    // This clears usingAbility on the same frame, so walking is only blocked until
-                    // the input is released.
-                    if (InputManager.Instance.GetKeyUp(Keyboard.Key.Space) || (Joystick.IsButtonPressed(0, 2) && isAttacking))
+                    // The input clears usingAbility only when no attack runs, so the attack that
+                    // it starts on this frame blocks walking until the attack ends.
+                    if ((InputManager.Instance.GetKeyUp(Keyboard.Key.Space) || Joystick.IsButtonPressed(0, 2)) && !isAttacking)
                     {
                         usingAbility = false;
                     }
@@ -938,6 +938,7 @@ public class Player : GameObject
             else
             {
                 isAttacking = false;
+                usingAbility = false;
             }
         }
 

@@ -332,8 +332,15 @@ public class JobTests
 
         Play.Tap(Keyboard.Key.Space);
         Assert.Same(ShapeShift.Instance.CheckForm(Keyboard.Key.Numpad1, false), Play.Animation(fox));
+        // Walking waits until the slam is over.
+        float x = fox.position.X;
+        Play.Hold(Keyboard.Key.A, 10);
+        Assert.Equal(x, fox.position.X);
         Play.RunFor(1.2);
         Assert.InRange(stoneY - game.stone.sprite.Position.Y, 90, 110);
+        Play.RunFor(0.3);
+        Play.Hold(Keyboard.Key.A, 10);
+        Assert.True(fox.position.X < x);
     }
 
     [Fact]

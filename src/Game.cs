@@ -555,15 +555,6 @@ public class Game
             return;
         }
 
-        // Game objects
-        foreach (GameObject obj in gameObjects)
-        {
-            obj.Update(deltaTime);
-        }
-
-        // Player
-        player.Update(deltaTime);
-
         // Update View
         window.GetView().Center = player.sprite.Position;
         window.SetView(window.GetView());

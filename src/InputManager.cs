@@ -5,13 +5,13 @@ using System.Collections.Generic;
 using System.Linq;
 
 /// <summary>
-/// Keyboard state for a fixed set of keys. "Down" and "pressed" are swapped in the getter names:
-/// GetKeyPressed reports a held key, GetKeyDown reports a key newly pressed this frame.
+/// Keyboard state for a fixed set of keys: GetKeyPressed reports a held key, GetKeyDown a key newly
+/// pressed this frame and GetKeyUp a key released this frame.
 /// </summary>
 public class InputManager
 {
-    private Dictionary<Keyboard.Key, bool> isKeyDown = new Dictionary<Keyboard.Key, bool>();
     private Dictionary<Keyboard.Key, bool> isKeyPressed = new Dictionary<Keyboard.Key, bool>();
+    private Dictionary<Keyboard.Key, bool> isKeyDown = new Dictionary<Keyboard.Key, bool>();
     private Dictionary<Keyboard.Key, bool> isKeyUp = new Dictionary<Keyboard.Key, bool>();
 
     public InputManager()
@@ -34,17 +34,17 @@ public class InputManager
         window.KeyReleased += OnKeyReleased;
         // Only keys registered here are tracked; events for any other key are ignored and the
         // getters return false for it.
-        isKeyDown.Add(Keyboard.Key.W, false);
-        isKeyDown.Add(Keyboard.Key.A, false);
-        isKeyDown.Add(Keyboard.Key.S, false);
-        isKeyDown.Add(Keyboard.Key.D, false);
-        isKeyDown.Add(Keyboard.Key.F, false);
-        isKeyDown.Add(Keyboard.Key.F1, false);
-        isKeyDown.Add(Keyboard.Key.Space, false);
-        isKeyDown.Add(Keyboard.Key.Num1, false);
-        isKeyDown.Add(Keyboard.Key.Num2, false);
-        isKeyDown.Add(Keyboard.Key.Num3, false);
-        isKeyDown.Add(Keyboard.Key.Num4, false);
+        isKeyPressed.Add(Keyboard.Key.W, false);
+        isKeyPressed.Add(Keyboard.Key.A, false);
+        isKeyPressed.Add(Keyboard.Key.S, false);
+        isKeyPressed.Add(Keyboard.Key.D, false);
+        isKeyPressed.Add(Keyboard.Key.F, false);
+        isKeyPressed.Add(Keyboard.Key.F1, false);
+        isKeyPressed.Add(Keyboard.Key.Space, false);
+        isKeyPressed.Add(Keyboard.Key.Num1, false);
+        isKeyPressed.Add(Keyboard.Key.Num2, false);
+        isKeyPressed.Add(Keyboard.Key.Num3, false);
+        isKeyPressed.Add(Keyboard.Key.Num4, false);
     }
 
     /// <summary>
@@ -56,9 +56,9 @@ public class InputManager
         Joystick.Update();
         // Actualizar todos booleanos en false
 
-        foreach (var key in isKeyPressed.Keys.ToList())
+        foreach (var key in isKeyDown.Keys.ToList())
         {
-            isKeyPressed[key] = false;
+            isKeyDown[key] = false;
         }
 
         foreach (var key in isKeyUp.Keys.ToList())
@@ -69,11 +69,11 @@ public class InputManager
     //Getters al input si esta en true o false, dependiendo si el usuario esta presionando. 
     public bool GetKeyPressed(Keyboard.Key key)
     {
-        return isKeyDown.ContainsKey(key) && isKeyDown[key];
+        return isKeyPressed.ContainsKey(key) && isKeyPressed[key];
     }
     public bool GetKeyDown(Keyboard.Key key)
     {
-        return isKeyPressed.ContainsKey(key) && isKeyPressed[key];
+        return isKeyDown.ContainsKey(key) && isKeyDown[key];
     }
     public bool GetKeyUp(Keyboard.Key key)
     {
@@ -82,21 +82,21 @@ public class InputManager
 
     private void OnKeyPressed(object sender, KeyEventArgs e)
     {
-        if (isKeyDown.ContainsKey(e.Code))
+        if (isKeyPressed.ContainsKey(e.Code))
         {
             // Set only by the event of a new press, not by the events the system repeats while the
             // key is held; Update clears it again, so it stays true for a single frame.
-            isKeyPressed[e.Code] = !isKeyDown[e.Code];
-            isKeyDown[e.Code] = true;
+            isKeyDown[e.Code] = !isKeyPressed[e.Code];
+            isKeyPressed[e.Code] = true;
         }
     }
 
     private void OnKeyReleased(object sender, KeyEventArgs e)
     {
-        if (isKeyDown.ContainsKey(e.Code))
+        if (isKeyPressed.ContainsKey(e.Code))
         {
             isKeyUp[e.Code] = true;
-            isKeyDown[e.Code] = false;
+            isKeyPressed[e.Code] = false;
         }
     }
 }

@@ -34,7 +34,7 @@ public class Hud : GameObject {
         Joystick.Update();
         // The chosen text depends on whether gamepad 0 is connected when Initialize runs; plugging
         // in or removing a pad later does not swap the prompt.
-        startText = Joystick.IsConnected(0) ? new Text(startText_Keyboard, AssetManager.Instance.GetFont("Pixel")) : new Text(startText_Controller, AssetManager.Instance.GetFont("Pixel"));
+        startText = Joystick.IsConnected(0) ? new Text(startText_Controller, AssetManager.Instance.GetFont("Pixel")) : new Text(startText_Keyboard, AssetManager.Instance.GetFont("Pixel"));
         quests = ReadQuestsFromFile();
         foreach(var quest in quests)
         {
@@ -431,8 +431,8 @@ public class Hud : GameObject {
     Vector2f doneOffset;
    
  
-    string startText_Keyboard = "Press any Button to Start";
-    string startText_Controller = "Press any Key to Start";
+    string startText_Controller = "Press any Button to Start";
+    string startText_Keyboard = "Press any Key to Start";
 
 
     Vector2f duckPos = new Vector2f(8, 108);

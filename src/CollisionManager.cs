@@ -168,11 +168,11 @@ public class CollisionManager
         // ability is in use, the player also passes through water.
         if (Game.player.currentShape != "Crow")
         {
-            foreach (var stone in Game.waterObjects)
+            foreach (var waterArea in Game.waterObjects)
             {
-                if (AABBvsAABB(Game.player.aabb, stone.aabb) && !Game.abilityUsage && Game.player.currentShape != "Duck")
+                if (AABBvsAABB(Game.player.aabb, waterArea.aabb) && !Game.abilityUsage && Game.player.currentShape != "Duck")
                 {
-                    Manifold m = GenerateCollisionManifold(Game.player.aabb, stone.aabb);
+                    Manifold m = GenerateCollisionManifold(Game.player.aabb, waterArea.aabb);
                     PushPlayerBack(m);
                 }
             }

@@ -230,7 +230,7 @@ public class Hud : GameObject {
         hudPosition = !Game.Instance.startScreen ? position  + 
             new Vector2f(-(Game.Instance.player.Size.Width / 2 + 
             Game.Instance.player.sprite.Origin.X * 2) , (Game.Instance.player.Size.Height + Game.Instance.player.Size.Height / 2)) : 
-            hudPosition = position;
+            position;
     }
 
     /// <summary>

@@ -111,14 +111,13 @@ public class Duck : GameObject
     private void InitializeAnimations()
     {
 
-        // Row count is written as 4 here, which matches TILING_Y.
-        Idle = new Animation(texture, (int)texture.Size.X / TILING_X, (int)texture.Size.Y / 4,
+        Idle = new Animation(texture, (int)texture.Size.X / TILING_X, (int)texture.Size.Y / TILING_Y,
             animationFramesCount[0], animationTime, 0);
-        Looking = new Animation(texture, (int)texture.Size.X / TILING_X, (int)texture.Size.Y / 4,
+        Looking = new Animation(texture, (int)texture.Size.X / TILING_X, (int)texture.Size.Y / TILING_Y,
             animationFramesCount[1], animationTime, 1);
-        Swim = new Animation(texture, (int)texture.Size.X / TILING_X, (int)texture.Size.Y / 4,
+        Swim = new Animation(texture, (int)texture.Size.X / TILING_X, (int)texture.Size.Y / TILING_Y,
             animationFramesCount[2], swimAnimationTime, 2);
-        Walk = new Animation(texture, (int)texture.Size.X / TILING_X, (int)texture.Size.Y / 4,
+        Walk = new Animation(texture, (int)texture.Size.X / TILING_X, (int)texture.Size.Y / TILING_Y,
             animationFramesCount[3], walkAnimationTime, 3);
     }
     /// <summary>

@@ -124,11 +124,11 @@ public class Duckling : GameObject
     private void InitializeAnimations()
     {
 
-        Idle = new Animation(texture, (int)texture.Size.X / TILING_X, (int)texture.Size.Y / 3,
+        Idle = new Animation(texture, (int)texture.Size.X / TILING_X, (int)texture.Size.Y / TILING_Y,
             animationFramesCount[0], idleAnimationTime, 0);
-        Walk = new Animation(texture, (int)texture.Size.X / TILING_X, (int)texture.Size.Y / 3,
+        Walk = new Animation(texture, (int)texture.Size.X / TILING_X, (int)texture.Size.Y / TILING_Y,
             animationFramesCount[1], animationTime, 1);
-        Idle_Land = new Animation(texture, (int)texture.Size.X / TILING_X, (int)texture.Size.Y / 3,
+        Idle_Land = new Animation(texture, (int)texture.Size.X / TILING_X, (int)texture.Size.Y / TILING_Y,
             animationFramesCount[2], animationTime, 2);
 
     }

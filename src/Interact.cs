@@ -214,7 +214,7 @@ public class Interact : GameObject
                 Game.direction *= -1;
 
             }
-            if (InputManager.Instance.GetKeyPressed(Keyboard.Key.D) || Game.player.keyNumber == 1 || Game.player.keyNumber == 2)
+            if (InputManager.Instance.GetKeyPressed(Keyboard.Key.D) || Game.player.keyNumber == (int)Player.Direction.WALKING_UP || Game.player.keyNumber == (int)Player.Direction.WALKING_DOWN)
             {
                 Game.direction = Math.Abs(Game.direction);
 
@@ -304,7 +304,7 @@ public class Interact : GameObject
                 Game.direction *= -1;
 
             }
-            if (InputManager.Instance.GetKeyPressed(Keyboard.Key.D) || Game.player.keyNumber == 1 || Game.player.keyNumber == 2)
+            if (InputManager.Instance.GetKeyPressed(Keyboard.Key.D) || Game.player.keyNumber == (int)Player.Direction.WALKING_UP || Game.player.keyNumber == (int)Player.Direction.WALKING_DOWN)
             {
                 Game.direction = Math.Abs(Game.direction);
 
@@ -386,7 +386,7 @@ public class Interact : GameObject
                 Game.direction *= -1;
 
             }
-            if (InputManager.Instance.GetKeyPressed(Keyboard.Key.D) || Game.player.keyNumber == 1 || Game.player.keyNumber == 2)
+            if (InputManager.Instance.GetKeyPressed(Keyboard.Key.D) || Game.player.keyNumber == (int)Player.Direction.WALKING_UP || Game.player.keyNumber == (int)Player.Direction.WALKING_DOWN)
             {
                 Game.direction = Math.Abs(Game.direction);
 

@@ -255,9 +255,9 @@ public class Player : GameObject
         InitializeAnimations();
 
         currentShape = "Fox";
-        // The game starts on the sleep animation, and key 5 matches the SLEEP direction value.
+        // The game starts on the sleep animation, facing the SLEEP direction.
         currentAnimation = Sleep;
-        keyNumber = 5;
+        keyNumber = (int)Direction.SLEEP;
         sprite = currentAnimation.GetSprite(keyNumber);
 
         usingAbility = false;
@@ -890,7 +890,7 @@ public class Player : GameObject
             {
                 // Facing left the jump moves down-left; every other facing moves up-right, at 150
                 // and 525 units per second.
-                if (keyNumber == 3)
+                if (keyNumber == (int)Direction.WALKING_LEFT)
                 {
                     // The animation is advanced again here, on top of the normal per-frame update,
                     // so it plays at double speed during a jump.

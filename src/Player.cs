@@ -407,7 +407,7 @@ public class Player : GameObject
     /// Checks the shape shift cooldown and shows the X emote when shifting is not possible
     /// </summary>
     /// <param name="deltaTime">Time between each frame</param>
-    private void CheckShapeCooldown(Single deltaTime)
+    private void CheckShapeCooldown(float deltaTime)
     {
         //If a shape is locked and the player attempts to shapeshift into it, show the emote for X
         if (!unlockedShapes[0] || !unlockedShapes[1] || !unlockedShapes[2] || !unlockedShapes[3])
@@ -735,7 +735,7 @@ public class Player : GameObject
     /// Handles the movement depending on the key pressed
     /// </summary>
     /// <param name="deltaTime">Time between each frame</param>
-    private void Movement(Single deltaTime)
+    private void Movement(float deltaTime)
     {
         //Blocks movement if a user is using an jump/attack ability
         if (!usingAbility)

@@ -1,4 +1,3 @@
-using System;
 using SFML.Graphics;
 using SFML.System;
 
@@ -133,7 +132,7 @@ public class Stone : GameObject
     /// <param name="direction">Direction the stone is dragged in</param>
     /// <param name="deltaTime">Time between each frame</param>
     /// <param name="power">Speed the stone is moved with</param>
-    public void MoveStone(int direction, Single deltaTime, int power)
+    public void MoveStone(int direction, float deltaTime, int power)
     {
         // Only these two values move the stone; any other direction leaves it in place, and this
         // numbering differs from Player.Direction.

@@ -236,8 +236,8 @@ public class Game
         }
 
         // Calculate new scaled width and height
-        float newScaledWidth = (float)e.Width / scaleFactor;
-        float newScaledHeight = (float)e.Height / scaleFactor;
+        float newScaledWidth = e.Width / scaleFactor;
+        float newScaledHeight = e.Height / scaleFactor;
 
         // Calculate new offset: the bars left over on each side, in the same scaled pixels
         float offsetX = (newScaledWidth - mode.Width) / 2;

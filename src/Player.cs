@@ -398,7 +398,7 @@ public class Player : GameObject
     {
         // Width and height are half of the full sprite size; CheckBounds clamps using these halved
         // values.
-        playerBounds = new FloatRect(new Vector2f(position.X - sprite.Origin.X, position.Y), new Vector2f((float)(Size.Width / 2),(float)(Size.Height / 2)));
+        playerBounds = new FloatRect(new Vector2f(position.X - sprite.Origin.X, position.Y), new Vector2f(Size.Width / 2, Size.Height / 2));
         aabb.min = position - new Vector2f((sprite.TextureRect.Width - sprite.Origin.X), (sprite.TextureRect.Height - sprite.Origin.Y*2));
         aabb.max = position + new Vector2f(sprite.TextureRect.Width, sprite.TextureRect.Height + sprite.Origin.Y);
     }

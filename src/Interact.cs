@@ -183,7 +183,7 @@ public class Interact : GameObject
                 }
                 // Restarting the timer marks the pickup moment. The drop below waits more than
                 // 1000 ms from here, so the press that picked the item up cannot also drop it.
-                Game.timer.Restart().AsMilliseconds();
+                Game.timer.Restart();
                 Game.ongoingInteract = true;
                 Game.appleInteract = true;
             }
@@ -247,7 +247,6 @@ public class Interact : GameObject
                     {
                         Game.ongoingInteract = false;
                         Game.appleInteract = false;
-                        Game.apple.sprite.Position = Game.apple.sprite.Position;
                     }
                 }
             }
@@ -257,7 +256,6 @@ public class Interact : GameObject
                 {
                     Game.ongoingInteract = false;
                     Game.appleInteract = false;
-                    Game.apple.sprite.Position = Game.apple.sprite.Position;
                 }
             }
         }
@@ -276,7 +274,7 @@ public class Interact : GameObject
                 {
                     Game.pickUp.SetKeySprite("pickUp");
                 }
-                Game.timer.Restart().AsMilliseconds();
+                Game.timer.Restart();
                 Game.ongoingInteract = true;
                 Game.apple2Interact = true;
                 // Apple 2 always starts on the 1.7 side when picked up. Apple 1 keeps whatever
@@ -327,8 +325,6 @@ public class Interact : GameObject
                     {
                         Game.ongoingInteract = false;
                         Game.apple2Interact = false;
-
-                        Game.apple2.sprite.Position = Game.apple2.sprite.Position;
                     }
                 }
             }
@@ -338,8 +334,6 @@ public class Interact : GameObject
                 {
                     Game.ongoingInteract = false;
                     Game.apple2Interact = false;
-
-                    Game.apple2.sprite.Position = Game.apple2.sprite.Position;
                 }
             }
 
@@ -360,7 +354,7 @@ public class Interact : GameObject
                 {
                     Game.pickUp.SetKeySprite("pickUp");
                 }
-                Game.timer.Restart().AsMilliseconds();
+                Game.timer.Restart();
                 Game.ongoingInteract = true;
                 Game.necklaceInteract = true;
             }
@@ -409,7 +403,6 @@ public class Interact : GameObject
                     {
                         Game.ongoingInteract = false;
                         Game.necklaceInteract = false;
-                        Game.necklace.sprite.Position = Game.necklace.sprite.Position;
                     }
                 }
             }
@@ -419,7 +412,6 @@ public class Interact : GameObject
                 {
                     Game.ongoingInteract = false;
                     Game.necklaceInteract = false;
-                    Game.necklace.sprite.Position = Game.necklace.sprite.Position;
                 }
             }
 
@@ -521,7 +513,7 @@ public class Interact : GameObject
             if (InputManager.Instance.GetKeyUp(Keyboard.Key.Space) || Joystick.IsButtonPressed(0, 2))
             {
                 Game.ability.SetKeySprite("ability");
-                Game.timer.Restart().AsMilliseconds();
+                Game.timer.Restart();
                 Game.abilityUsage = true;
             }
         }

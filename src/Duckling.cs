@@ -168,11 +168,11 @@ public class Duckling : GameObject
             isBackToDuck = isDone;
             // Only the rectangle's position moves; its size is kept, though Update rebuilds it
             // next frame anyway.
-            movementRect = new FloatRect(new Vector2f(outOfBounds.X, outOfBounds.Y), new Vector2f(movementRect.Width, movementRect.Height));
+            movementRect = new FloatRect(outOfBounds, new Vector2f(movementRect.Width, movementRect.Height));
         }
         if (isBackToDuck == true)
         {
-            movementRect = new FloatRect(new Vector2f(outOfBounds.X, outOfBounds.Y), new Vector2f(movementRect.Width, movementRect.Height));
+            movementRect = new FloatRect(outOfBounds, new Vector2f(movementRect.Width, movementRect.Height));
         }
     }
 

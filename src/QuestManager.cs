@@ -54,7 +54,7 @@ public class QuestManager
 
             {
 
-                sw.WriteLine(description.ToString());
+                sw.WriteLine(description);
 
             }
         }
@@ -76,7 +76,7 @@ public class QuestManager
     /// </summary>
     public void SetQuestStatus(string name, bool done)
     {
-        questStatus[name] = done ? true : false;
+        questStatus[name] = done;
     }
 
 

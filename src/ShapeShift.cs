@@ -42,7 +42,6 @@ public class ShapeShift
     /// </summary>
     public Animation CheckForm(SFML.Window.Keyboard.Key key, bool isMoving)
     {
-        _ = fox.Idle;
         switch (key.ToString())
         {
 

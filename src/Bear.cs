@@ -114,8 +114,8 @@ public class Bear : GameObject
 
     public override void Draw(RenderWindow window)
     {
-        // Emote is a shared singleton, so its position has to be set right before drawing on every
-        // call.
+        // Update rebuilds the emote's sprite, so its position has to be set right before drawing on
+        // every call.
         Emote.sprite.Position = position - offSet;
         Emote.Draw(window);
         window.Draw(sprite);

@@ -96,7 +96,7 @@ public class Game
     internal bool isPickable = true;
     internal Clock timer = new Clock();
 
-    // Crow Direction
+    // Side of the fox a carried item is held on, in origin widths: positive right, negative left
     internal float direction = 1.7f;
 
     // Time

@@ -504,7 +504,7 @@ public class Interact : GameObject
             Game.necklace.sprite.Position = new Vector2f(Game.beaver.sprite.Position.X + Game.beaver.Size.Width / 2 + Game.beaver.sprite.Origin.X, Game.beaver.sprite.Position.Y + Game.beaver.sprite.Origin.Y * 2);
         }
 
-        //Interaction trigger for bear's ability
+        //Interaction trigger for the fox's jump
         if (CollisionManager.AABBvsAABB(Game.player.aabb, Game.jumpArea.aabb) && !Game.abilityUsage)
         {
             // Releasing Space or pressing controller button 2 starts the ability for just over

@@ -10,11 +10,11 @@ public class Bear : GameObject
     internal Vector2f startingPos = new Vector2f(105, -920);
     internal Vector2f position;
 
-    Texture? texture;
+    Texture texture;
     internal Sprite sprite;
 
  
-    Animation? currentAnimation;
+    Animation currentAnimation;
     private const int TILING_X = 9;
     private const int TILING_Y = 5;
     internal Animation Idle;

@@ -332,11 +332,13 @@ public class JobTests
 
         Play.Tap(Keyboard.Key.Space);
         Assert.Same(ShapeShift.Instance.CheckForm(Keyboard.Key.Numpad1, false), Play.Animation(fox));
-        // Walking waits until the slam is over.
+        // Walking waits until the slam is over. A is held through real-time frames, as the stone
+        // moves for a second of the real clock.
         float x = fox.position.X;
-        Play.Hold(Keyboard.Key.A, 10);
-        Assert.Equal(x, fox.position.X);
+        Play.Press(Keyboard.Key.A);
         Play.RunFor(1.2);
+        Play.Release(Keyboard.Key.A);
+        Assert.Equal(x, fox.position.X);
         Assert.InRange(stoneY - game.stone.sprite.Position.Y, 90, 110);
         Play.RunFor(0.3);
         Play.Hold(Keyboard.Key.A, 10);
